@@ -6,7 +6,7 @@ class Program
     static int Main(string[] args)
     {
         string version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version?.ToString() ?? "Unknown";
-		if (version.EndsWith("0.0")) { version = version.Substring(0, version.Length - 4);}
+		if (version.EndsWith(".0.0")) { version = version.Substring(0, version.Length - 4);}
 		string company = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttribute<System.Reflection.AssemblyCompanyAttribute>()?.Company ?? "Unknown";
 		System.Console.WriteLine("DriveSpace, version " + version + ", by " + company);
 

@@ -24,7 +24,7 @@ public class ProgramTests
 	{
 		var (code, lines, _) = Run();
 		Assert.Equal(1, code);
-		Assert.Equal("DriveSpace, version 1.0, by DriveSpace", lines[0]);
+		Assert.Equal("DriveSpace, version 1.0.10.0, by DriveSpace", lines[0]);
 		Assert.Equal("Usage: DriveSpace CDE, etc", lines[1]);
 	}
 
