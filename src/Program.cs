@@ -37,8 +37,8 @@ class Program
 				
 				// Dividing by 1073741824 (2^30) gives binary gigabytes, so a 500,000,000,000-byte
 				// drive shows about 465.66.
-				double totalGB = drive.TotalSize / (double)1073741824.0;
-				double freeGB = drive.TotalFreeSpace / (double)1073741824.0;
+				double totalGB = drive.TotalSize / 1073741824.0;
+				double freeGB = drive.TotalFreeSpace / 1073741824.0;
 				double usedGB = totalGB - freeGB;
 				// Used and free percentages are taken from the same total, so they always add to
 				// 100.
