@@ -43,9 +43,9 @@ class Program
 				// Used and free percentages are taken from the same total, so they always add to
 				// 100.
 				double percent = usedGB / totalGB * 100;
-				double percent2 = freeGB / totalGB * 100;
+				double freePercent = freeGB / totalGB * 100;
 
-				Console.WriteLine($"{drive.Name,-5}|{totalGB,13:N2}|{usedGB,13:N2}|{percent,6:N2}|{freeGB,13:N2}|{percent2,6:N2}");
+				Console.WriteLine($"{drive.Name,-5}|{totalGB,13:N2}|{usedGB,13:N2}|{percent,6:N2}|{freeGB,13:N2}|{freePercent,6:N2}");
 			}
 			catch (Exception ex)
 			{
